@@ -1,0 +1,5 @@
+public enum SPG_TouchState {
+	KeyDown = 0,
+	KeyMove = 1,
+	KeyUp = 2,
+}
