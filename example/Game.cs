@@ -76,8 +76,12 @@ public static class Game {
 	public static void Piano () {
 		Common();
 		GameObject pause = Sprite("PauseView", null, 400, 300, 300, 200);
-		Click("Restart", pause, 340, 300, 0).isPause = false;
-		Click("Back", pause, 460, 300, 1).isPause = false;
+		string[] pauseButtons = { "Restart", "Back" };
+		for (int i = 0; i < 2; i++) {
+			ButtonClick click = Click(pauseButtons[i], pause, 340 + 120 * i, 300, i);
+			click.isPause = false;
+			click.gameObject.AddComponent<OnPauseBtn>();
+		}
 
 		GameObject control = Box("MusicControl", null, 0, 0, 0, 0);
 		control.tag = "MusicContrl";
@@ -157,7 +161,7 @@ public static class Game {
 
 	/// <summary>
 	/// Runs one typed line: tap X Y, press X Y, move X Y, release, key L, hold L, lift L (L a letter
-	/// or escape), wait SECONDS, look.
+	/// or escape), wait SECONDS, look (after one more frame).
 	/// </summary>
 	public static void Do (string line) {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -189,6 +193,7 @@ public static class Game {
 			}
 			break;
 		case "look":
+			Player.Frame();
 			foreach (string shown in Player.Screen()) {
 				Player.Log(shown);
 			}
