@@ -99,12 +99,12 @@ public class OnMusicControl : MonoBehaviour {
 
 		
 		if (Manager.state == Manager.RunningState.MusicPlaying){
-			// On resume the song restarts from where it paused and fades back in at 5 per second,
-			// reaching full volume in about 0.2 s.
-			isPausing = false;
-			if(!songsAudio[songIdx].isPlaying){
+			// On resume a song that the pause paused goes on from where it stopped and fades back
+			// in at 5 per second, reaching full volume in about 0.2 s.
+			if(isPausing && !songsAudio[songIdx].isPlaying){
 				songsAudio[songIdx].Play();
 			}
+			isPausing = false;
 			if (songsAudio[songIdx].volume < 1) {
 				songsAudio[songIdx].volume += Time.deltaTime * 5;
 				songsAudio[songIdx].volume = Mathf.Clamp(songsAudio[songIdx].volume,0,1);
@@ -134,8 +134,8 @@ public class OnMusicControl : MonoBehaviour {
 				}
 			}
 		}
-		// A song that finished on its own returns to Normal; this runs after the Play call above,
-		// which restarts only while not paused.
+		// A song that finished on its own returns to Normal; the Play call above resumes only a
+		// song that the pause paused.
 		if(Manager.state == Manager.RunningState.MusicPlaying && !songsAudio[songIdx].isPlaying) {
 			Manager.state = Manager.RunningState.Normal;
 			musicNormal.SetActive(true);
