@@ -160,7 +160,7 @@ public static class Game {
 	}
 
 	/// <summary>
-	/// Runs one typed line: tap X Y, press X Y, move X Y, release, key L, hold L, lift L (L a letter
+	/// Runs one typed line: tap X Y, press X Y, move X Y, release [X Y], key L, hold L, lift L (L a letter
 	/// or escape), wait SECONDS, look (after one more frame).
 	/// </summary>
 	public static void Do (string line) {
