@@ -103,13 +103,8 @@ namespace UnityEngine {
 			}
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += 1 / 60f;
-			foreach (Object o in dead) {
-				if (o is GameObject) {
-					Kill((GameObject)o);
-				} else if (o is Component) {
-					((Component)o).gameObject.components.Remove((Component)o);
-					o.destroyed = true;
-				}
+			foreach (GameObject o in dead.OfType<GameObject>()) {
+				Kill(o);
 			}
 			dead.Clear();
 			Input.down.Clear();

@@ -125,9 +125,6 @@ namespace UnityEngine {
 		public static Object Instantiate (Object original) {
 			GameObject prefab = (GameObject)original;
 			GameObject copy = new GameObject(prefab.name + "(Clone)");
-			copy.tag = prefab.tag;
-			copy.transform.position = prefab.transform.position;
-			copy.transform.localScale = prefab.transform.localScale;
 			foreach (Component c in prefab.components.Skip(1)) {
 				Component clone = (Component)c.MemberwiseClone();
 				clone.gameObject = copy;
@@ -254,11 +251,8 @@ namespace UnityEngine {
 		public bool enabled = true;
 	}
 
-	public class Collider : Component {
-		public virtual bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) {
-			hitInfo = new RaycastHit();
-			return false;
-		}
+	public abstract class Collider : Component {
+		public abstract bool Raycast (Ray ray, out RaycastHit hitInfo, float distance);
 	}
 
 	/// <summary>
