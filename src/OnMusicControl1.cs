@@ -51,19 +51,25 @@ public class OnMusicControl1 : MonoBehaviour {
 		recording.SetActive(false);
 	}
 	
+	bool isPausing = false;
+	
 	// Update is called once per frame
 	void Update () {
 		if (com_public.IsPause()) {
 			// Unlike OnMusicControl, this pauses at once with no fade.
 			if (Manager.state == Manager.RunningState.MusicPlaying && songsAudio[songIdx].isPlaying) {
 				songsAudio[songIdx].Pause();	
+				isPausing = true;
 			}
 			return;
 		}
 
-		if (Manager.state == Manager.RunningState.MusicPlaying && !songsAudio[songIdx].isPlaying) {
+		// On resume only a song that the pause paused goes on; one that ended by itself is left
+		// to the song-end check below.
+		if (isPausing && Manager.state == Manager.RunningState.MusicPlaying && !songsAudio[songIdx].isPlaying) {
 			songsAudio[songIdx].Play();
 		}
+		isPausing = false;
 		if (isPlayingBack) {
 			// Gaps are relative to the previous key; the timer resets after each one.
 			float time = ((PianoKeyDown)pianoKeyDownList[playbackIdx]).time;

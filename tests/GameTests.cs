@@ -115,6 +115,17 @@ public class Jobs : Play {
 		Do("tap 100 440", "wait 3.2", "look");
 		Assert.Equal(Manager.RunningState.Normal, Manager.state);
 		Assert.True(Shows("MusicControl/Music/Normal"));
+		// The earlier twin, on the same buttons and songs, also lets a song end by itself.
+		OnMusicControl music = GameObject.FindWithTag("MusicContrl").GetComponent<OnMusicControl>();
+		music.enabled = false;
+		OnMusicControl1 twin = music.gameObject.AddComponent<OnMusicControl1>();
+		foreach (FieldInfo field in typeof(OnMusicControl1).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
+			field.SetValue(twin, typeof(OnMusicControl).GetField(field.Name).GetValue(music));
+		}
+		Do("wait 0.1");
+		twin.OnMusicBegin();
+		Do("wait 3.2");
+		Assert.Equal(Manager.RunningState.Normal, Manager.state);
 	}
 
 	[Fact]
