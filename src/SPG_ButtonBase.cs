@@ -4,7 +4,7 @@ public abstract class SPG_ButtonBase : SPG_TouchMono {
 	private int index_src = -1;
 	private int index_cli = -1;
 	
-	private exAtlas text;
+	private exAtlas atlas;
 	private exSprite sp;
 	private int ID;
 	
@@ -15,14 +15,14 @@ public abstract class SPG_ButtonBase : SPG_TouchMono {
 
 		sp = gameObject.GetComponent<exSprite>();
 		if(sp){
-			text = sp.atlas;
+			atlas = sp.atlas;
 		}
 		
-		if (clickimage != null && text) {
-			index_cli = text.GetIndexByName(clickimage);
+		if (clickimage != null && atlas) {
+			index_cli = atlas.GetIndexByName(clickimage);
 		}
-		if (index_src == -1 && text && sp) {
-			index_src = text.GetIndexByName(sp.GetCurrentElement().name);
+		if (index_src == -1 && atlas && sp) {
+			index_src = atlas.GetIndexByName(sp.GetCurrentElement().name);
 		}
 		// Without a click image, pressing shows the normal image.
 		if (index_cli == -1) {
@@ -55,43 +55,43 @@ public abstract class SPG_ButtonBase : SPG_TouchMono {
 	
 	public override void onTouchDown()
 	{
-		if (index_cli != -1 && text) {
-			sp.SetSprite(text, index_cli, false);
+		if (index_cli != -1 && atlas) {
+			sp.SetSprite(atlas, index_cli, false);
 		}
 		
-		// reallyclcik keeps onHover to once per entry, until the touch leaves or ends.
-		if(!reallyclcik)
+		// reallyClick keeps onHover to once per entry, until the touch leaves or ends.
+		if(!reallyClick)
 		{
 			onHover();
 		}
-		reallyclcik = true;
+		reallyClick = true;
 	}
 		
-	private bool reallyclcik;
+	private bool reallyClick;
 	
 	public override void onTouchMove()
 	{
 		if(SPG_TouchUpdate.HitID == ID){
-			if (index_cli != -1 && text) {
-				sp.SetSprite(text, index_cli, false);
+			if (index_cli != -1 && atlas) {
+				sp.SetSprite(atlas, index_cli, false);
 			}
-			if(!reallyclcik){
+			if(!reallyClick){
 				onHover();
 			}
-			reallyclcik = true;
+			reallyClick = true;
 		}
 		else{
-			if (index_src != -1 && text) {
-				sp.SetSprite(text, index_src, false);
+			if (index_src != -1 && atlas) {
+				sp.SetSprite(atlas, index_src, false);
 			}
-			reallyclcik = false;
+			reallyClick = false;
 		}
 	}
 	
 	public override void onTouchUp()
 	{
-		if (index_src != -1 && text) {
-			sp.SetSprite(text, index_src, false);
+		if (index_src != -1 && atlas) {
+			sp.SetSprite(atlas, index_src, false);
 		}
 		
 		// The click fires only if the touch ends over this object.
@@ -99,7 +99,7 @@ public abstract class SPG_ButtonBase : SPG_TouchMono {
 		{
 			onClickup();
 		}
-		reallyclcik = false;
+		reallyClick = false;
 	}
 	
 	public abstract void onClickup();
