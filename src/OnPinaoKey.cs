@@ -61,12 +61,12 @@ public class OnPinaoKey : MonoBehaviour {
 		bool keyUp = false;
 		bool hitpressed = false;
 		
-		// KeyCode 97 is 'a', so buttonIdx 0 maps to A, 1 to B, and so on.
-		if(buttonState == ButtonState.Normal && SPG_Input.GetKeyDown((KeyCode)(97 + buttonIdx))){
+		// buttonIdx 0 maps to the A key, 1 to B, and so on.
+		if(buttonState == ButtonState.Normal && SPG_Input.GetKeyDown(KeyCode.A + buttonIdx)){
 			OnButtonClick(buttonIdx);
-		}else if(buttonState == ButtonState.Pressed && SPG_Input.GetKeyUp((KeyCode)(97 + buttonIdx))){
+		}else if(buttonState == ButtonState.Pressed && SPG_Input.GetKeyUp(KeyCode.A + buttonIdx)){
 			keyUp = true;				
-		}else if(SPG_Input.GetKey((KeyCode)(97 + buttonIdx))){
+		}else if(SPG_Input.GetKey(KeyCode.A + buttonIdx)){
 			keepPressed = true;	
 		}
 		
@@ -109,13 +109,13 @@ public class OnPinaoKey : MonoBehaviour {
 	}
 	
 	public void SetButtonClick() {
-		StartCoroutine(ButtonClickThead());
+		StartCoroutine(ButtonClickThread());
 	}
 	
 	/// <summary>
 	/// Flashes the pressed sprite for 0.1 s during playback without recording a key.
 	/// </summary>
-	IEnumerator ButtonClickThead() {
+	IEnumerator ButtonClickThread() {
 		buttonState = ButtonState.Pressed;
 		yield return new WaitForSeconds(0.1f);
 		buttonState = ButtonState.Normal;

@@ -30,6 +30,7 @@ namespace UnityEngine {
 
 	public enum KeyCode {
 		Escape = 27,
+		A = 97,
 		Mouse0 = 323,
 	}
 
