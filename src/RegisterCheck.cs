@@ -5,7 +5,7 @@ public class RegisterCheck : MonoBehaviour {
 	void Start () {
 		// The Java bridge exists only on Android.
 		if(Application.platform == RuntimePlatform.Android){
-			RegisterGame.RestartSerVice();
+			RegisterGame.RestartService();
 		}
 	}
 	

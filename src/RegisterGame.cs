@@ -4,7 +4,7 @@ using UnityEngine;
 /// Calls into a Java library through the Unity player's current activity.
 /// </summary>
 public class RegisterGame {
-	public static bool RestartSerVice()
+	public static bool RestartService()
 	{
 		using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))//获取unity中的加载类
 		{
